@@ -37,6 +37,7 @@ public class AsyncTaskQueue
 	public AsyncTaskQueue() 
 	{
 		Thread t = new Thread(worker);
+		t.IsBackground = true;
 		t.Start();
 	}
 	

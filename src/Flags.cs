@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using JsonFx.Json;
 
 /// <summary>
 /// Feature switches read once from the "flags" text resource, one enum name per line.

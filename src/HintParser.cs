@@ -67,12 +67,11 @@ public class HintParser : MonoBehaviour
     private float maxWidth = 0;
 
 	/// <summary>
-	/// Pushes the same object that later edits change, so pushed entries share state with the
-	/// current format.
+	/// Pushes a copy of the current format, so later edits leave the pushed entry as it was.
 	/// </summary>
 	public void saveFormat()
 	{
-				formatStack.Push(textFormat);
+				formatStack.Push(textFormat.Clone() as TextFormat);
 	}
 	
 
@@ -355,6 +354,9 @@ public class HintParser : MonoBehaviour
             return;
         }
 
+        // Each opening font tag pushes the format in force for its close tag to pop.
+        saveFormat();
+
         string strSize = getTagParameter(tag, "size");
         string strTextGO = getTagParameter(tag, "name");
         string strAlignment = getTagParameter(tag, "align");
@@ -375,9 +377,6 @@ public class HintParser : MonoBehaviour
             // Alignment names are matched without case.
             textFormat.aligment = (SpriteText.Alignment_Type)Enum.Parse(typeof(SpriteText.Alignment_Type), strAlignment, true);
         }
-
-        // Each opening font tag pushes a format for its close tag to pop.
-        saveFormat();
     }
 
     private void processingImage(RichTextParser.tagDescription tag)

@@ -1,0 +1,7 @@
+public class GUI_PopupParser : HintParser
+{
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+}

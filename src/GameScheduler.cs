@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameScheduler
+{
+    private List<KeyValuePair<float, Action>> actions = new List<KeyValuePair<float, Action>>();
+
+    public void schedule(float delay, Action action)
+    {
+        actions.Add(new KeyValuePair<float, Action>(Time.time + delay, action));
+    }
+
+    public void tickTack()
+    {
+        // Due actions run by time, then in the order they were scheduled.
+        float now = Time.time;
+        List<KeyValuePair<float, Action>> due = actions.FindAll(a => a.Key <= now);
+        actions.RemoveAll(a => a.Key <= now);
+        due.Sort((a, b) => a.Key.CompareTo(b.Key));
+        foreach (KeyValuePair<float, Action> item in due)
+        {
+            item.Value();
+        }
+    }
+}

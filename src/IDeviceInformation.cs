@@ -1,0 +1,4 @@
+public interface IDeviceInformation
+{
+    InternalIPhoneGeneration iPhoneGeneration { get; }
+}
