@@ -143,9 +143,9 @@ public static class MenuScene
             t.Damage = (6 + 4 * k) * lvl;
             t.ReloadTime = 1 + k + 0.5f * (3 - lvl);
             t.Cost = 70 + 10 * k + 40 * (lvl - 1);
-            if (t is IceMageTower ice) { ice.icePercent = 0.1f + 0.1f * lvl; ice.iceDuration = 1 + lvl; }
+            if (t is IceMageTower ice) { ice.icePercent = 0.25f * lvl; ice.iceDuration = 1 + lvl; }
             if (t is PoisonMageTower poison) { poison.poisonDamage = 2 * lvl; poison.poisonDuration = 2 + lvl; }
-            if (t is DemonessTower demon) { demon.buffedTime = 2 + lvl; demon.abilityPower = 0.1f * lvl; demon.slowdownMod = 0.9f - 0.1f * lvl; }
+            if (t is DemonessTower demon) { demon.buffedTime = 2 + lvl; demon.abilityPower = 0.1f * lvl; demon.slowdownMod = 1 - 0.25f * lvl; }
             BuildOrder b = go.AddComponent<BuildOrder>();
             b.circleType = b.buttonIcon = kinds[k];
             b.towersToBuild = lvl == 3 ? new GameObject[0] : new[] { result[i + 1] };
@@ -261,8 +261,6 @@ public static class MenuScene
             GUI_NinePath_Panel back = panel<GUI_NinePath_Panel>("ProgressBar_Back", h.gameObject, 200);
             text("Progress", back.transform.Find("Right").gameObject, "");
             panel<GUI_NinePath_Panel>("ProgressBar_Fill", h.gameObject, 8);
-            h.outputObject.transform.parent = null;
-            h.outputObject.transform.parent = h.transform;
         }
         sprite("BackLines_Achieve", line);
         ac.achieveLineGO = prefab(null, line);
@@ -341,7 +339,7 @@ public static class MenuScene
             main.hint.gameObject.SetActive(false);
             GameObject gui = make("GUI", mapScreen);
             string[] menu = { "Library:Library", "Achievements:ShowAchievements", "Skilltree:Skilltree", "Leaderboard:Leaderboard", "Shop:Shop", "Options:Options",
-                "Credits:Credits", "VideoIntro:VideoIntro", "LevelHint:OpenLevelHint", "HideHint:HideHintClick", "Map:Map", "MainMenu:ActivateMainScreen" };
+                "Credits:Credits", "VideoIntro:VideoIntro", "LevelHint:OpenLevelHint", "HideHint:HideHintClick", "MainMenu:ActivateMainScreen" };
             for (int i = 0; i < menu.Length; i++) button(menu[i].Split(':')[0], gui, main, menu[i].Split(':')[1], "[GUI/" + menu[i].Split(':')[0] + "]", 60 * i - 330, -340);
             GameObject social = make("SocialGUI", map, 400, -300);
             string[] socials = { "SocialGC:onGameCenter", "SociaGPGS:onGooglePlay", "SociaGPGSAchieve:onGooglePlayAchievements", "FBLogin:onFacebookGroup",
@@ -355,7 +353,7 @@ public static class MenuScene
             GameObject credits = make("Credits", null, 0, 0, false);
             text("Title", credits, "[GUI/Credits]", 0, 300);
             for (int i = 1; i <= 3; i++) text("Line" + i, credits, "[Credits/Line" + i + "]", 0, 200 - 40 * i);
-            button("Back", credits, main, "Play", "[GUI/Back]", 0, -300);
+            button("Back", credits, main, "Map", "[GUI/Back]", 0, -300);
             GameObject shop = make("Shop", null, 0, 0, false);
             shop.AddComponent<GUI_InGameShop>();
             text("Title", shop, "[GUI/Shop]", 0, 300);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class GameScheduler
@@ -17,8 +18,7 @@ public class GameScheduler
         float now = Time.time;
         List<KeyValuePair<float, Action>> due = actions.FindAll(a => a.Key <= now);
         actions.RemoveAll(a => a.Key <= now);
-        due.Sort((a, b) => a.Key.CompareTo(b.Key));
-        foreach (KeyValuePair<float, Action> item in due)
+        foreach (KeyValuePair<float, Action> item in due.OrderBy(a => a.Key))
         {
             item.Value();
         }

@@ -313,8 +313,7 @@ public class HintParser : MonoBehaviour
 
             foreach (var item in currentString)
             {
-                // Y is set to 0, which also drops the XY line offset.
-                item.transform.localPosition = new Vector3(horizontalOffset, 0, item.transform.localPosition.z);
+                item.transform.localPosition = new Vector3(horizontalOffset, item.transform.localPosition.y, item.transform.localPosition.z);
                 horizontalOffset += item.renderer.bounds.size.x;
             }
         }

@@ -1,4 +1,4 @@
-// Stand-in for the VALRORIO Facebook plug-in: no network here, so every login fails.
+// Stand-in for the Facebook plug-in: no network here, so every login fails.
 using System;
 using UnityEngine;
 
