@@ -11,7 +11,7 @@ public class AsyncTaskQueue
 {
 	private Queue<AsyncTask> queue_ = new Queue<AsyncTask>();
 
-	private bool itIsTimeToGo_ = false;
+	private volatile bool itIsTimeToGo_ = false;
 
 	private class AsyncTask
 	{
@@ -41,6 +41,14 @@ public class AsyncTaskQueue
 		t.Start();
 	}
 	
+	/// <summary>
+	/// Ends the worker after the task in hand; tasks still queued are not run.
+	/// </summary>
+	public void stop()
+	{
+		itIsTimeToGo_ = true;
+	}
+	
 	void worker(object parameters) 
 	{
 		while (!itIsTimeToGo_) 
@@ -61,16 +69,24 @@ public class AsyncTaskQueue
 				
 				if (task != null)
 				{
-					if (task.taskMethod != null)
+					try
 					{
-						task.taskMethod(task.taskParameters);
-					}
+						if (task.taskMethod != null)
+						{
+							task.taskMethod(task.taskParameters);
+						}
 
-					// The result callback is handed to HomeThreadHelper rather than called here,
-					// so it runs off this worker thread; only the task method runs on the worker.
-					if (task.resultMethod != null)
+						// The result callback is handed to HomeThreadHelper rather than called here,
+						// so it runs off this worker thread; only the task method runs on the worker.
+						if (task.resultMethod != null)
+						{
+							HomeThreadHelper.execute(task.resultMethod, task.resultParameters);
+						}
+					}
+					catch (Exception e)
 					{
-						HomeThreadHelper.execute(task.resultMethod, task.resultParameters);
+						// A failed task is logged and gets no result call; the worker goes on.
+						Debug.Log(e);
 					}
 				}
 			}
@@ -82,13 +98,12 @@ public class AsyncTaskQueue
 	}
 
 	/// <summary>
-	/// Wraps parameterless delegates; the result wrapper is always non-null, so it is always
-	/// scheduled.
+	/// Wraps parameterless delegates; a null result method schedules no result call.
 	/// </summary>
 	public void executeAsyncTask(Action taskMethod, Action resultMethod)
 	{
 		executeAsyncTask((object o) => { taskMethod();}, null, 
-		                 (object o) => { resultMethod();}, null);
+		                 resultMethod == null ? null : (object o) => { resultMethod();}, null);
 	}
 
 	public void executeAsyncTask(Action<object> taskMethod, object taskParameters, Action<object> resultMethod, object resultParameters)

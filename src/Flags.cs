@@ -53,7 +53,7 @@ public class Flags
 				// Each line must be an exact enum name; an unknown name makes Enum.Parse throw.
 				val = Enum.Parse(typeof(GameFlags), item);
 				if (val != null)
-					currentFlags += (int)val;
+					currentFlags |= (int)val;
 			}
 		}
 	}

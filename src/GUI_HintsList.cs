@@ -45,8 +45,8 @@ public class GUI_HintsList : MonoBehaviour
             PackedSprite tipImg = (Instantiate(Resources.Load(tip.imgPref)) as GameObject).GetComponent<PackedSprite>();
             tipImg.plane = SpriteRoot.SPRITE_PLANE.XY;
             tipImg.transform.parent = avatarBrd.transform;
-            // Placed one unit in front of the frame's world z so the image draws over it.
-            tipImg.transform.localPosition = new Vector3(0, 0, avatarBrd.transform.position.z - 1.0f);
+            // Placed one unit in front of the frame so the image draws over it.
+            tipImg.transform.localPosition = new Vector3(0, 0, -1.0f);
             tipImg.PlayAnim(tip.tipName);
         }
         scroll.AddItem(currTip.gameObject);

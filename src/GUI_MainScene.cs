@@ -124,6 +124,7 @@ public class GUI_MainScene : MonoBehaviour
     {
         profilesWin = null;
         missionDialog_ = null;
+        TheGame.gameService.onAuthenticate -= SyncAchievements;
 
         instance_ = null;
     }

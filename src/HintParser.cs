@@ -66,6 +66,9 @@ public class HintParser : MonoBehaviour
 
     private float maxWidth = 0;
 
+    // The width the last call measured, so the next call measures again instead of wrapping at it.
+    private float measuredWidth = 0;
+
 	/// <summary>
 	/// Pushes a copy of the current format, so later edits leave the pushed entry as it was.
 	/// </summary>
@@ -133,8 +136,13 @@ public class HintParser : MonoBehaviour
         verticalOffset = 0;
         maxWidth = 0;
         currentString.Clear();
-        // Offsets and format are reset on each call so earlier text does not carry over.
+        // Offsets, format and a measured width are reset on each call so earlier text does not carry
+        // over.
         resetFormat();
+        if (width == measuredWidth)
+        {
+            width = 0;
+        }
 
         while (parsedString.Count > 0)
         {
@@ -144,11 +152,10 @@ public class HintParser : MonoBehaviour
 
         // The last line adds its height without the 1.05 factor.
         this.height = verticalOffset + getHeightOffset(false);
-        // With no fixed width the widest line measured becomes the width, and then stays in effect
-        // for later calls.
+        // With no fixed width the widest line measured becomes the width until the next call.
         if (width == 0)
         {
-            width = checkMaxWidth();
+            width = measuredWidth = checkMaxWidth();
         }
     }
 
@@ -272,10 +279,10 @@ public class HintParser : MonoBehaviour
         if (width != 0 && curStringWidth > width)
         {
             SpriteText sp = goToOutput.GetComponent<SpriteText>();
-            // Whitespace that would overflow is dropped instead of starting a new line, and the
-            // new object is left unparented.
+            // Whitespace that would overflow is dropped instead of starting a new line.
             if (sp != null && sp.Text.Replace(" ", String.Empty) == String.Empty)
             {
+                Destroy(goToOutput);
                 return;
             }
 
@@ -675,9 +682,9 @@ public class HintParser : MonoBehaviour
         String result = String.Empty;
         string achieveName = getTagParameter(tag, "name");
 
-        // An unknown achievement has no match, so reading stat_count throws.
+        // An unknown achievement shows "ObjectNotFound!", as an unknown object does.
         result = Achievements.instance.ToList().Find(
-            obj => obj.ident == achieveName).stat_count.ToString();
+            obj => obj.ident == achieveName)?.stat_count.ToString() ?? "ObjectNotFound!";
 
         withdrawObject(result);
     }

@@ -62,6 +62,8 @@ public class HintParserTests
         HintParser p = Make("a<br>abcd<br>ab");
         Assert.Equal(34, p.width);
         Assert.Equal("0,0,0 0,-17.85,0 0,-35.7,0", Pos(p));
+        p.setString("abcdefgh");
+        Assert.Equal(68, p.width);
         Assert.Equal("0,0,0 85,0,0 102,0,0", Pos(Make("abcdefghij abcdefghij")));
     }
 

@@ -22,7 +22,7 @@ public class SmallPartsTests
 
     static void Game() => Host.LoadScene(() => Make<TheGame>("TheGame"));
 
-    [Fact] // tasks in order on a background worker, results later on the main thread
+    [Fact] // tasks in order on a background worker, results later on the main thread; a failed task gets no result; stop ends the worker
     public void AsyncTaskQueueRunsTasksThenResultsOnMainThread()
     {
         TestScene.Reset();
@@ -32,6 +32,7 @@ public class SmallPartsTests
         var q = new AsyncTaskQueue();
         Action<object> task = p => { lock (log) { log.Add("t" + p); threads.Add(Thread.CurrentThread); } };
         Action<object> done = p => { log.Add("r" + p); threads.Add(Thread.CurrentThread); };
+        q.executeAsyncTask(p => throw new InvalidOperationException(), null, done, 0);
         q.executeAsyncTask(task, 1, done, 1);
         q.executeAsyncTask(task, 2, null, null);
         q.executeAsyncTask(() => task(3), () => done(3));
@@ -41,6 +42,11 @@ public class SmallPartsTests
         Assert.Equal("t1 t2 t3 r1 r3", string.Join(" ", log));
         Assert.True(threads[0] != Thread.CurrentThread && threads[0] == threads[1] && threads[1] == threads[2] && threads[0].IsBackground);
         Assert.True(threads[3] == Thread.CurrentThread && threads[4] == Thread.CurrentThread);
+        q.stop();
+        Thread.Sleep(20);
+        q.executeAsyncTask(task, 4, null, null);
+        Thread.Sleep(50);
+        lock (log) Assert.Equal(5, log.Count);
     }
 
     [Fact] // the flags resource sets flags; checkFlag needs every bit; none without it
